@@ -1,0 +1,43 @@
+namespace XBRLConverter.XML.xbrl_org_2014_table {
+    using System.ComponentModel;
+    using System.Xml.Serialization;
+    using XBRLConverter.XML.www_xbrl_org_2003_XLink;
+
+    /// <remarks/>
+    [System.SerializableAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(TypeName="table.type", Namespace="http://xbrl.org/2014/table")]
+    [System.Xml.Serialization.XmlRootAttribute("table", Namespace="http://xbrl.org/2014/table", IsNullable=false)]
+    public class tabletype : resourceType {
+        private parentChildOrdertype parentChildOrderField;
+        private System.Xml.XmlAttribute[] anyAttrField;
+        public tabletype() {
+            this.parentChildOrderField = parentChildOrdertype.parentfirst;
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        [System.ComponentModel.DefaultValueAttribute(parentChildOrdertype.parentfirst)]
+        public parentChildOrdertype parentChildOrder {
+            get {
+                return this.parentChildOrderField;
+            }
+            set {
+                this.parentChildOrderField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAnyAttributeAttribute()]
+        public System.Xml.XmlAttribute[] AnyAttr {
+            get {
+                return this.anyAttrField;
+            }
+            set {
+                this.anyAttrField = value;
+            }
+        }
+    }
+}
