@@ -1,0 +1,35 @@
+using System;
+using System.Xml;
+using System.Xml.Serialization;
+
+namespace XBRLConverter.XML.xbrl_org_2008_filter_dimension
+{
+    /// <summary>
+    /// df:typedDimension, the typed dimension filter.
+    /// </summary>
+    [System.Serializable]
+    [System.CodeDom.Compiler.GeneratedCode("xsd", "4.6.1055.0")]
+    [System.Diagnostics.DebuggerStepThrough]
+    [System.ComponentModel.DesignerCategory("code")]
+    [XmlType(AnonymousType = true, Namespace = "http://xbrl.org/2008/filter/dimension")]
+    [XmlRoot("typedDimension", Namespace = "http://xbrl.org/2008/filter/dimension", IsNullable = false)]
+    public partial class typedDimension : XBRLConverter.XML.xbrl_org_2008_variable.resourcetype
+    {
+        private dimensionmodel dimensionField;
+        private string testField;
+
+        [XmlElement("dimension")]
+        public dimensionmodel dimension
+        {
+            get { return this.dimensionField; }
+            set { this.dimensionField = value; }
+        }
+
+        [XmlAttribute]
+        public string test
+        {
+            get { return this.testField; }
+            set { this.testField = value; }
+        }
+    }
+}
