@@ -116,8 +116,8 @@ namespace XBRLConverter.Taxonomy
             // instant at the day before it begins. The taxonomy is not consulted.
             if (aspectName == "period")
             {
-                AspectPeriodDuration period_1 = new AspectPeriodDuration(this, "2018-01-01", "2018-12-31");
-                AspectPeriodInstant period_2 = new AspectPeriodInstant(this, "2017-12-31");
+                AspectPeriodDuration period_1 = new AspectPeriodDuration(this, "'2018-01-01'", "'2018-12-31'");
+                AspectPeriodInstant period_2 = new AspectPeriodInstant(this, "'2017-12-31'");
 
                 // Every node gets a new GUID as its id and no parent id, so ids differ between
                 // calls even for the same aspect.

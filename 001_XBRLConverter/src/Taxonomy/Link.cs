@@ -5,13 +5,10 @@ namespace XBRLConverter.Taxonomy
 {
     public class Link : GenericElement
     {
-        /// <summary>
-        /// Items is assigned its own current value, so it stays null.
-        /// </summary>
         public Link(TaxonomyXBRL taxonomy, extendedType plink)
             : base(taxonomy, plink)
         {
-            this.Items = Items;
+            this.Items = plink.Items;
             this.type = plink.type;
             this.role = plink.role;
             this.title = plink.title;

@@ -5,7 +5,7 @@ namespace XBRLConverter.Taxonomy.Dimension
    public class ExclusionHypercube : HypercubeBase
    {
       public ExclusionHypercube(ITaxonomyXBRL taxonomy, DimensionMembersCollection dimensionMembers, 
-         DefaultMembersCollection defaultMembers, XML.www_xbrl_org_2003_linkbase.Link link,
+         DefaultMembersCollection defaultMembers, Link link,
          IConcept hcConcept, bool closed)
          : base(taxonomy, dimensionMembers, defaultMembers,link, hcConcept, closed)
       {

@@ -6,8 +6,8 @@ namespace XBRLConverter.Taxonomy.Dimension
 {
    public class HCCollections
    {
-      private Dictionary<XML.www_xbrl_org_2003_linkbase.Link, List<HypercubeBase> > _hypercubesByLink = new Dictionary<XML.www_xbrl_org_2003_linkbase.Link, List<HypercubeBase>>();
-      public Dictionary<XML.www_xbrl_org_2003_linkbase.Link, List<HypercubeBase>> HypercubesByLink
+      private Dictionary<Link, List<HypercubeBase> > _hypercubesByLink = new Dictionary<Link, List<HypercubeBase>>();
+      public Dictionary<Link, List<HypercubeBase>> HypercubesByLink
       {
          get
          {
@@ -15,7 +15,7 @@ namespace XBRLConverter.Taxonomy.Dimension
          }
       }
 
-      public void AddHypercube(XML.www_xbrl_org_2003_linkbase.Link link, HypercubeBase hc)
+      public void AddHypercube(Link link, HypercubeBase hc)
       {
          List<HypercubeBase> hcL = null;
          if (!HypercubesByLink.TryGetValue(link, out hcL))
@@ -33,7 +33,7 @@ namespace XBRLConverter.Taxonomy.Dimension
       /// key, so a cached cube keeps the Closed value it was first built with.
       /// </summary>
       public HypercubeBase GetHC(ITaxonomyXBRL taxonomy, DimensionMembersCollection dimensionMembers,
-         DefaultMembersCollection defaultMembers,XML.www_xbrl_org_2003_linkbase.Link link, IConcept hcConcept, 
+         DefaultMembersCollection defaultMembers,Link link, IConcept hcConcept, 
          bool isExclusion = false, bool closed = true)
       {
          if(_hypercubesByLink.TryGetValue(link,out List<HypercubeBase> hcl))

@@ -11,7 +11,7 @@ namespace XBRLConverter.Taxonomy.Dimension
    {
 
       public Hypercube(ITaxonomyXBRL taxonomy, DimensionMembersCollection dimensionMembers, DefaultMembersCollection defaultMembers,
-         XML.www_xbrl_org_2003_linkbase.Link link, IConcept hcConcept, bool closed)
+         Link link, IConcept hcConcept, bool closed)
          : base(taxonomy, dimensionMembers, defaultMembers,link, hcConcept, closed)
       {
       }
@@ -20,7 +20,7 @@ namespace XBRLConverter.Taxonomy.Dimension
    {
       public IConcept HCConcept { get; set; }
 
-      public XML.www_xbrl_org_2003_linkbase.Link Link { get; set; }
+      public Link Link { get; set; }
 
       private ITaxonomyXBRL _taxonomy = null;
 
@@ -34,7 +34,7 @@ namespace XBRLConverter.Taxonomy.Dimension
       private Dictionary<XmlQualifiedName, HypercubeDimension> _hypercubeDimensions = null;
 
       protected HypercubeBase(ITaxonomyXBRL taxonomy,DimensionMembersCollection dimensionMembers,
-         DefaultMembersCollection defaultMembers, XML.www_xbrl_org_2003_linkbase.Link link, 
+         DefaultMembersCollection defaultMembers, Link link, 
 			IConcept hcConcept, bool closed)
       {
          _taxonomy = taxonomy;
@@ -109,7 +109,7 @@ namespace XBRLConverter.Taxonomy.Dimension
 		/// Reads hypercube-dimension arcs from every locator of the hypercube concept in this link.
 		/// </summary>
 		private void ReadDimensions(DimensionMembersCollection dimensionMembers, DefaultMembersCollection defaultMembers, 
-         XML.www_xbrl_org_2003_linkbase.Link link, IConcept hcConcept)
+         Link link, IConcept hcConcept)
       {
          var locs = _taxonomy.GetLocatorByHref(link, hcConcept.href);
          foreach (var loc in locs)

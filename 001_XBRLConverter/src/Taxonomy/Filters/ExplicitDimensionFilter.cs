@@ -65,12 +65,12 @@ namespace XBRLConverter.Taxonomy.Filters
 
         /// <summary>
         /// A depth-first search from startConceptId along arcs with the model's arcrole. The self
-        /// match is allowed only at generation 0 with axis none or descendant-or-self. Child-only
+        /// match is allowed only at generation 0 with axis child-or-self or descendant-or-self. Child-only
         /// axes stop after one level.
         /// </summary>
         private bool CheckMembers(Link link, System.Xml.XmlQualifiedName startConceptId, MemberModel model, Aspect.QnameModel qnamemodel, int generations=0)
         {   
-            if((model.Axis == MemberModelAxis.none || model.Axis == MemberModelAxis.descendantorself) && generations == 0 && startConceptId == qnamemodel.Qname)
+            if((model.Axis == MemberModelAxis.childorself || model.Axis == MemberModelAxis.descendantorself) && generations == 0 && startConceptId == qnamemodel.Qname)
             {
                 return true;
             }
