@@ -43,7 +43,7 @@ namespace XBRLConverter.Tests
             var taxonomy = Sample.Load();
             var nodes = taxonomy.FindElementsOfType<DefinitionNodeType>(taxonomy.GetTaxonomyLinkByRole(Sample.TableRole));
             var x1 = ((IHrefElement)nodes.Single(p => p.Item1.id == "x1").Item2.Item1).href;
-            var table = ((IHrefElement)Assert.Single(taxonomy.FindElementsOfType<tabletype>(taxonomy.Links)).Item2.Item1).href;
+            var table = ((IHrefElement)Assert.Single(taxonomy.FindElementsOfType<tabletype>(taxonomy.GetTaxonomyLinkByRole(Sample.TableRole))).Item2.Item1).href;
 
             Assert.Equal(new[] { "Продажи по регионам" }, taxonomy.GetElementLabelByHref(table));
             Assert.Equal(new[] { "Sales by region" }, taxonomy.GetElementLabelByHref(table, "en"));
@@ -64,15 +64,13 @@ namespace XBRLConverter.Tests
         }
 
         [Fact]
-        public void AMissingFileIsNamedInTheError()
+        public void AMissingFileAtAnHttpAddressIsNamedByItsLocalPath()
         {
             var taxonomy = new TaxonomyXBRL { AddressChanger = new TaxonomyCache(Sample.Folder) };
-            var missing = Path.Combine(Sample.Folder, "missing.xsd");
 
-            var error = Assert.Throws<FileNotFoundException>(() => taxonomy.LoadEP(missing));
+            var error = Assert.Throws<FileNotFoundException>(() => taxonomy.LoadEP("http://www.example.com/dict/missing.xsd"));
 
-            Assert.Contains("Не найден файл таксономии", error.Message);
-            Assert.Contains(missing, error.Message);
+            Assert.Equal("Не найден файл таксономии " + Path.Combine(Sample.Folder, "www.example.com", "dict", "missing.xsd"), error.Message);
         }
     }
 }

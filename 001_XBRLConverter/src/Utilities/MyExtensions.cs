@@ -9,6 +9,14 @@ namespace XBRLConverter.Utilities
         private static readonly Regex _variableReference = new Regex(@"\$((?:[\p{L}_][\p{L}\p{Nd}._\-]*:)?[\p{L}_][\p{L}\p{Nd}._\-]*)");
 
         /// <summary>
+        /// The labels as the table model writes them.
+        /// </summary>
+        public static XML.xbrl_org_2014_table_model.labeltype[] getTMLabels(this List<Taxonomy.Table.Label> labels)
+        {
+            return labels.Select(p => new XML.xbrl_org_2014_table_model.labeltype() { Value = p.Value, lang = p.Lang, role = p.Role, source = p.Source.ToString() }).ToArray();
+        }
+
+        /// <summary>
         /// Names of the variables an XPath expression references, each once, in order of
         /// appearance: "$par:a + $b" gives "par:a", "b".
         /// </summary>
