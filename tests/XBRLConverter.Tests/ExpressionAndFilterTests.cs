@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
-using XBRLConverter.Expression;
 using XBRLConverter.Taxonomy;
 using XBRLConverter.Taxonomy.Aspect;
 using XBRLConverter.Taxonomy.Filters;
@@ -11,14 +9,8 @@ namespace XBRLConverter.Tests
 {
     public class ExpressionAndFilterTests
     {
-        private static readonly XmlQualifiedName RefPeriodEnd = new XmlQualifiedName("refPeriodEnd", "http://www.example.com/par");
+        private static readonly XmlQualifiedName RefPeriodEnd = Sample.RefPeriodEnd;
         private static readonly XmlQualifiedName PrevPeriodEnd = new XmlQualifiedName("prevPeriodEnd", "http://www.example.com/par");
-
-        private static XPath2Value Date(TaxonomyXBRL taxonomy, string date)
-        {
-            return XPath2ExpressionFactory.Instance.GetExpression("xs:date('" + date + "')")
-                .EvaluateExpression(XPath2ExpressionContextFactory.Instance.GetExpressionContext(taxonomy.EmptyInstanceDocument), new List<IExpressionVariable>());
-        }
 
         [Fact]
         public void AParameterSelectUsesAnotherParameterAndSetValueOverridesIt()
@@ -29,7 +21,7 @@ namespace XBRLConverter.Tests
 
             Assert.Equal("2017-12-31", prevPeriodEnd.GetValue().ToString());
 
-            refPeriodEnd.SetValue(Date(taxonomy, "2020-06-30"));
+            refPeriodEnd.SetValue(Sample.Date(taxonomy, "2020-06-30"));
             Assert.Equal("2019-06-30", prevPeriodEnd.GetValue().ToString());
 
             refPeriodEnd.ClearValue();
@@ -44,11 +36,11 @@ namespace XBRLConverter.Tests
 
             Assert.Equal("2018-01-01", provider.EvaluateExpression("$par:prevPeriodEnd + xs:dayTimeDuration('P1D')"));
 
-            taxonomy.GetParameterByQname(RefPeriodEnd).SetValue(Date(taxonomy, "2020-06-30"));
+            taxonomy.GetParameterByQname(RefPeriodEnd).SetValue(Sample.Date(taxonomy, "2020-06-30"));
             Assert.Equal("2018-12-31", provider.EvaluateExpression("$par:refPeriodEnd"));
 
             provider.RefreshParameters();
-            taxonomy.GetParameterByQname(RefPeriodEnd).SetValue(Date(taxonomy, "2021-03-31"));
+            taxonomy.GetParameterByQname(RefPeriodEnd).SetValue(Sample.Date(taxonomy, "2021-03-31"));
             Assert.Equal("2021-03-31", provider.EvaluateExpression("string($par:refPeriodEnd)"));
         }
 

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Xml;
+using XBRLConverter.Expression;
 using XBRLConverter.Taxonomy;
 using Xunit;
 
@@ -18,12 +20,19 @@ namespace XBRLConverter.Tests
         public static readonly string EntryPoint = Path.Combine(Folder, "ep.xsd");
         public const string SalesRole = "http://www.example.com/role/sales";
         public const string TableRole = "http://www.example.com/role/sales-table";
+        public static readonly XmlQualifiedName RefPeriodEnd = new XmlQualifiedName("refPeriodEnd", "http://www.example.com/par");
 
         public static TaxonomyXBRL Load()
         {
             var taxonomy = new TaxonomyXBRL { AddressChanger = new TaxonomyCache(Folder) };
             taxonomy.LoadEP(EntryPoint);
             return taxonomy;
+        }
+
+        public static XPath2Value Date(TaxonomyXBRL taxonomy, string date)
+        {
+            return XPath2ExpressionFactory.Instance.GetExpression("xs:date('" + date + "')")
+                .EvaluateExpression(XPath2ExpressionContextFactory.Instance.GetExpressionContext(taxonomy.EmptyInstanceDocument), new List<IExpressionVariable>());
         }
 
         public static XmlQualifiedName Dict(string name)

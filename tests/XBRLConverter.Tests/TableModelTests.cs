@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using XBRLConverter.Taxonomy;
 using XBRLConverter.Taxonomy.Table;
@@ -82,6 +83,20 @@ namespace XBRLConverter.Tests
             Assert.Equal(new[] { "Все регионы 3" }, Row(domain, 0));
             Assert.Equal(new[] { "Москва 1", "Санкт-Петербург 1", "Поволжье 1" }, Row(domain, 1));
             Assert.Equal(new[] { ":" + Dict + "RegionAxis=" + Dict + "Volga" }, Constraints(domain.header[1].cell[2]));
+        }
+
+        [Fact]
+        public void ParametersHandedToTheModelReplaceTheValuesOfItsTaxonomy()
+        {
+            var other = Sample.Load();
+            var refPeriodEnd = other.GetParameterByQname(Sample.RefPeriodEnd);
+            refPeriodEnd.SetValue(Sample.Date(other, "2020-06-30"));
+
+            var model = new SModel(new InformationProvider { Taxonomy = Sample.Load() }, Sample.TableRole, new List<Parameter> { refPeriodEnd });
+
+            var x = Axis(model.GetTM(), axistype.x);
+            Assert.Equal(new[] { ":period=2020-06-30" }, Constraints(x.header[1].cell[0]));
+            Assert.Equal("prev:period=2019-06-30", Constraints(x.header[1].cell[1])[1]);
         }
 
         [Fact]

@@ -197,11 +197,8 @@ namespace XBRLConverter.Taxonomy
                     .Select(p => Deserialize(p, GetElementType(p))).ToArray();
 
                 Link link = (Link)GenericElement.CreateTaxonomyElement(this, extended, file);
-                string role = link.role ?? string.Empty;
                 Links.Add(link);
-                if (!LinksByRole.ContainsKey(role))
-                    LinksByRole.Add(role, new List<Link>());
-                LinksByRole[role].Add(link);
+                AddToList(LinksByRole, link.role ?? string.Empty, link);
 
                 foreach (object item in extended.Items)
                 {
