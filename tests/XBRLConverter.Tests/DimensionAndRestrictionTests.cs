@@ -7,7 +7,7 @@ namespace XBRLConverter.Tests
     public class DimensionAndRestrictionTests
     {
         [Fact]
-        public void CheckDimensionalyValidFollowsTheDomainTheClosedCubeAndTheDefault()
+        public void CheckDimensionalyValidFollowsTheDomainsTheClosedCubeTheExcludingCubeAndTheDefault()
         {
             var taxonomy = Sample.Load();
             var primaryItems = taxonomy.Dimensions.PrimaryItems;
@@ -15,7 +15,9 @@ namespace XBRLConverter.Tests
             var contract = new DimensionTypedMember(Sample.Dict("ContractAxis"), "2018-001");
             DimensionMember Region(string member) => new DimensionExplicitMember(Sample.Dict("RegionAxis"), Sample.Dict(member));
 
-            Assert.True(primaryItems.CheckDimensionalyValid(revenue, new List<DimensionMember> { Region("Kazan"), contract }));
+            Assert.True(primaryItems.CheckDimensionalyValid(revenue, new List<DimensionMember> { Region("SaintPetersburg"), contract }));
+            // Kazan lies in the domain of the notAll cube, which its targetRole link gives.
+            Assert.False(primaryItems.CheckDimensionalyValid(revenue, new List<DimensionMember> { Region("Kazan"), contract }));
             Assert.False(primaryItems.CheckDimensionalyValid(revenue, new List<DimensionMember> { Region("ChannelOnline"), contract }));
             Assert.False(primaryItems.CheckDimensionalyValid(revenue, new List<DimensionMember> { Region("Moscow"), contract,
                 new DimensionExplicitMember(Sample.Dict("ChannelAxis"), Sample.Dict("ChannelOnline")) }));

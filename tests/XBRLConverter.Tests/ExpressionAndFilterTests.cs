@@ -61,11 +61,11 @@ namespace XBRLConverter.Tests
         }
 
         [Fact]
-        public void ExplicitDimensionFiltersCheckMembersDirectlyOrAlongTheNetwork()
+        public void DimensionFiltersCheckTheDimensionAndExplicitMembersDirectlyOrAlongTheNetwork()
         {
             var taxonomy = Sample.Load();
             var provider = new InformationProvider { Taxonomy = taxonomy };
-            var filters = taxonomy.FindElementsOfType<XML.xbrl_org_2008_filter_dimension.explicitDimension>(taxonomy.GetTaxonomyLinkByRole(Sample.TableRole))
+            var filters = taxonomy.FindElementsOfType<XML.xbrl_org_2008_variable.resourcetype>(taxonomy.GetTaxonomyLinkByRole(Sample.TableRole))
                 .ToDictionary(p => p.Item1.id, p => (Filter)p.Item2.Item1);
             bool Check(string filter, string dimension, string member) =>
                 filters[filter].CheckAspect(new AspectExplicitDimension(provider, Sample.Dict(dimension), false, Sample.Dict(member), null));
@@ -81,6 +81,11 @@ namespace XBRLConverter.Tests
             Assert.True(Check("fVolgaTree", "RegionAxis", "Volga"));
             Assert.True(Check("fVolgaTree", "RegionAxis", "Kazan"));
             Assert.False(Check("fVolgaTree", "RegionAxis", "Moscow"));
+
+            var contract = new XmlDocument().CreateElement("dict", "ContractId", "http://www.example.com/dict");
+            Assert.True(filters["fContract"].CheckAspect(new AspectTypedDimension(provider, Sample.Dict("ContractAxis"), false, contract, null)));
+            Assert.False(filters["fContract"].CheckAspect(new AspectTypedDimension(provider, Sample.Dict("RegionAxis"), false, contract, null)));
+            Assert.False(Check("fContract", "ContractAxis", "Moscow"));
         }
     }
 }

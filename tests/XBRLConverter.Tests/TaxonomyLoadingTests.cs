@@ -19,9 +19,10 @@ namespace XBRLConverter.Tests
 
             var link = Assert.Single(taxonomy.GetTaxonomyLinkByRole(Sample.SalesRole));
             var locator = Assert.Single(taxonomy.GetLocatorByHref(link, revenue.href));
-            var arc = Assert.Single(taxonomy.GetArcByStartLabel(link, locator.label));
-            Assert.Equal("http://xbrl.org/int/dim/arcrole/all", arc.arcrole);
-            Assert.IsType<DefinitionArc>(arc);
+            var arcs = taxonomy.GetArcByStartLabel(link, locator.label);
+            Assert.Equal(new[] { "http://xbrl.org/int/dim/arcrole/all", "http://xbrl.org/int/dim/arcrole/notAll" }, arcs.Select(p => p.arcrole));
+            var arc = Assert.IsType<DefinitionArc>(arcs[0]);
+            Assert.True(arc.closed);
             Assert.Same(taxonomy.GetConceptByQname(Sample.Dict("SalesTable")), Assert.Single(taxonomy.GetElementByLabel(link, arc.to)));
         }
 
