@@ -24,8 +24,8 @@ namespace XBRLConverter
             try
             {
                 // The folder must be absolute: hrefs are resolved with the working directory
-                // switched to each linkbase's own folder.
-                TaxonomyXBRL taxonomy = new TaxonomyXBRL() { AddressChanger = new TaxonomyCache(Path.GetFullPath(args[0])) };
+                // switched to each linkbase's own folder. TaxonomyCache adds its own separator.
+                TaxonomyXBRL taxonomy = new TaxonomyXBRL() { AddressChanger = new TaxonomyCache(Path.TrimEndingDirectorySeparator(Path.GetFullPath(args[0]))) };
                 taxonomy.LoadEP(args[1]);
                 InformationProvider provider = new InformationProvider() { Taxonomy = taxonomy };
 

@@ -35,6 +35,7 @@ namespace XBRLConverter.Tests
             var provider = new InformationProvider { Taxonomy = taxonomy };
 
             Assert.Equal("2018-01-01", provider.EvaluateExpression("$par:prevPeriodEnd + xs:dayTimeDuration('P1D')"));
+            Assert.Equal("true", provider.EvaluateExpression("1 = 1"));
 
             taxonomy.GetParameterByQname(RefPeriodEnd).SetValue(Sample.Date(taxonomy, "2020-06-30"));
             Assert.Equal("2018-12-31", provider.EvaluateExpression("$par:refPeriodEnd"));

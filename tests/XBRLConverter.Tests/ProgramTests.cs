@@ -52,6 +52,17 @@ namespace XBRLConverter.Tests
         }
 
         [Fact]
+        public void AFolderWrittenWithATrailingSlashGivesTheSameOutput()
+        {
+            foreach (var role in new[] { new string[0], new[] { "http://www.example.com/role/regions-table" } })
+            {
+                Run(out var plain, out _, new[] { Sample.Folder, Sample.EntryPoint }.Concat(role).ToArray());
+                Run(out var slashed, out _, new[] { Sample.Folder + Path.DirectorySeparatorChar, Sample.EntryPoint }.Concat(role).ToArray());
+                Assert.Equal(plain, slashed);
+            }
+        }
+
+        [Fact]
         public void AMissingFileIsReportedOnStandardErrorWithExitCode1()
         {
             var missing = Path.Combine(Sample.Folder, "missing.xsd");

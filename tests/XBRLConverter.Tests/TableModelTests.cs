@@ -71,8 +71,8 @@ namespace XBRLConverter.Tests
             var regions = Model(RegionsRole).GetTM();
 
             var balance = Axis(sales, axistype.y);
-            Assert.Equal(new[] { "Баланс 2" }, Row(balance, 0));
-            Assert.Equal(new[] { "Активы 1", "Обязательства 1" }, Row(balance, 1));
+            Assert.Equal(new[] { "Баланс 3" }, Row(balance, 0));
+            Assert.Equal(new[] { "Активы 1", "Обязательства 1", "Капитал 1" }, Row(balance, 1));
             Assert.Equal(new[] { ":concept=" + Dict + "Liabilities" }, Constraints(balance.header[1].cell[1]));
 
             var roots = Axis(regions, axistype.x);

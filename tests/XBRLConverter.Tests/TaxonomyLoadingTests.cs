@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Xml;
 using XBRLConverter.Taxonomy;
 using XBRLConverter.XML.xbrl_org_2014_table;
 using Xunit;
@@ -24,6 +25,9 @@ namespace XBRLConverter.Tests
             var arc = Assert.IsType<DefinitionArc>(arcs[0]);
             Assert.True(arc.closed);
             Assert.Same(taxonomy.GetConceptByQname(Sample.Dict("SalesTable")), Assert.Single(taxonomy.GetElementByLabel(link, arc.to)));
+
+            // ep-ext.xsd is named only by a locator of ep-pre.xml.
+            Assert.NotNull(taxonomy.GetConceptByQname(new XmlQualifiedName("Equity", "http://www.example.com/ext")));
         }
 
         [Fact]
@@ -52,6 +56,10 @@ namespace XBRLConverter.Tests
             Assert.Equal(new[] { "На отчётную дату" }, taxonomy.GetLabelByHref(x1));
             Assert.Empty(taxonomy.GetLabelByHref(x1, linkrole: Sample.TableRole));
             Assert.Empty(taxonomy.GetConceptLabelByHref(x1));
+
+            // The regions table is labelled in its own linkbase, through a locator "#t_regions".
+            var regions = ((IHrefElement)Assert.Single(taxonomy.FindElementsOfType<tabletype>(taxonomy.GetTaxonomyLinkByRole("http://www.example.com/role/regions-table"))).Item2.Item1).href;
+            Assert.Equal(new[] { "Регионы" }, taxonomy.GetElementLabelByHref(regions));
         }
 
         [Fact]

@@ -25,14 +25,14 @@ namespace XBRLConverter.Expression
         }
 
         /// <summary>
-        /// The string value: that of an atomic value, or the values of a sequence's items separated
+        /// The XPath string value: that of an atomic value, or the values of a sequence's items separated
         /// by spaces; null for an empty sequence.
         /// </summary>
         public override string ToString()
         {
             XPath2NodeIterator iterator = Value as XPath2NodeIterator;
             if (iterator == null)
-                return Value?.ToString();
+                return Value == null ? null : XPath2Convert.ToString(Value);
             var items = iterator.Clone().ToList();
             return items.Any() ? string.Join(" ", items.Select(p => p.Value)) : null;
         }

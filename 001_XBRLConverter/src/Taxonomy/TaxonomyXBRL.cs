@@ -107,7 +107,8 @@ namespace XBRLConverter.Taxonomy
 
         /// <summary>
         /// Loads the entry-point schema, a local path or an http address, and everything it reaches
-        /// through xs:import, xs:include and link:linkbaseRef. Each file is read once.
+        /// through xs:import, xs:include, link:linkbaseRef and the locators of its linkbases. Each
+        /// file is read once.
         /// </summary>
         public void LoadEP(string file)
         {
@@ -208,11 +209,15 @@ namespace XBRLConverter.Taxonomy
                     if (element is ILabeledElement labeled)
                         AddToList(_elementsByLabel, Tuple.Create(link, labeled.label), labeled);
                     if (element is Locator locator)
-                        AddToList(_locatorsByHref, locator.href, locator);
+                        AddToList(_locatorsByHref, HrefKey(locator.href), locator);
                     else if (element is Resource resource && resource.id != null)
                         AddToList(_elementsByHref, resource.href, resource);
                     if (element is Parameter parameter)
                         Parameters.Add(parameter);
+                    // Discovery also reads the schema a locator points to; a linkbase is not followed.
+                    string schemaHref = (item as XML.www_w3_org_1999_xlink.locatorType)?.href?.Split('#')[0];
+                    if (schemaHref != null && schemaHref.EndsWith(".xsd"))
+                        LoadSchema(GetFilePath(schemaHref, file.DirectoryName));
                 }
             }
         }
@@ -295,7 +300,7 @@ namespace XBRLConverter.Taxonomy
 
         /// <summary>
         /// The elements build their hrefs with backslashes, except a same-document typed domain
-        /// reference, which keeps the separators of the file's path.
+        /// reference or locator, which keeps the separators of the file's path.
         /// </summary>
         private static string HrefKey(string href)
         {
