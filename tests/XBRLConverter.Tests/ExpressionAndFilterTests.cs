@@ -84,8 +84,12 @@ namespace XBRLConverter.Tests
             Assert.False(Check("fVolgaTree", "RegionAxis", "Moscow"));
 
             var contract = new XmlDocument().CreateElement("dict", "ContractId", "http://www.example.com/dict");
+            contract.InnerText = "2018-01";
             Assert.True(filters["fContract"].CheckAspect(new AspectTypedDimension(provider, Sample.Dict("ContractAxis"), false, contract, null)));
             Assert.False(filters["fContract"].CheckAspect(new AspectTypedDimension(provider, Sample.Dict("RegionAxis"), false, contract, null)));
+            // The test of the filter, string-length(.) = 7, refuses the value "test".
+            contract.InnerText = "test";
+            Assert.False(filters["fContract"].CheckAspect(new AspectTypedDimension(provider, Sample.Dict("ContractAxis"), false, contract, null)));
             Assert.False(Check("fContract", "ContractAxis", "Moscow"));
         }
     }

@@ -24,6 +24,8 @@ namespace XBRLConverter.Tests
         public void DependencyResolvePutsEveryDependencyBeforeItsDependents()
         {
             var graph = BuildGraph("report>sales", "report>totals", "totals>sales", "sales>dict");
+            // No vertex has this name, so no edge is added.
+            graph.addEdge("report", "missing");
             var resolved = new List<Vertex>();
             var unresolved = new List<Vertex>();
 
@@ -101,7 +103,7 @@ namespace XBRLConverter.Tests
         }
 
         [Fact]
-        public void DictionaryMapGathersValuesUnderTheirKeyAndAddsAnUnknownKeyOnRead()
+        public void DictionaryMapGathersValuesUnderTheirKeyTakesASetListAndAddsAnUnknownKeyOnRead()
         {
             var map = new DictionaryMap<int>();
             map.Add("a", 1);
@@ -109,6 +111,8 @@ namespace XBRLConverter.Tests
             map.Add("b", 2);
 
             Assert.Equal(new[] { 1, 1 }, map["a"]);
+            map["b"] = new List<int> { 3 };
+            Assert.Equal(new[] { 3 }, map["b"]);
 
             Assert.Empty(map["c"]);
             Assert.Equal(new[] { "a", "b", "c" }, map.Keys.OrderBy(k => k));

@@ -41,11 +41,11 @@ namespace XBRLConverter.Taxonomy
 
         public ConceptRestrictionPattern(XBRLConverter.XML.www_w3_org_2001_XMLSchema.facet restriction)
         {
-            // Leading '^' and trailing '$' are stripped before the anchors are added again, so
-            // patterns with or without anchors end up the same. For example "^\d+$" and "\d+" both
-            // become "^\d+$". Every repeated '^' or '$' at an edge is removed, including an
-            // escaped trailing "\$".
-            Pattern = String.Format("^{0}$", restriction.value.TrimStart('^').TrimEnd('$'));
+            // Leading '^' and trailing '$' are stripped before the pattern is grouped and anchored
+            // again, so patterns with or without anchors end up the same. For example "^\d+$" and
+            // "\d+" both become "^(?:\d+)$". Every repeated '^' or '$' at an edge is removed,
+            // including an escaped trailing "\$".
+            Pattern = String.Format("^(?:{0})$", restriction.value.TrimStart('^').TrimEnd('$'));
         }
 
         /// <summary>

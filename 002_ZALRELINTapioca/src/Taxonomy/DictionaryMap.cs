@@ -52,12 +52,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
 
             set
             {
-                List<V> valueList;
-                if (!_dictionary.TryGetValue(key, out valueList))
-                {
-                    valueList = new List<V>();
-                    _dictionary[key] = valueList;
-                }
+                _dictionary[key] = value;
             }
         }
         private Dictionary<string, List<V>> _dictionary = new Dictionary<string, List<V>>();

@@ -106,9 +106,9 @@ public class Graph
 						{
 							connect = new Edge(v, to);
 							to.inEdges.AddLast(connect);
+							v.outEdges.AddLast(connect);
 						}
 					}
-					v.outEdges.AddLast(connect);
 				}
 			}
 		}

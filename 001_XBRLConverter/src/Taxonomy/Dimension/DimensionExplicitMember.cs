@@ -73,7 +73,7 @@ namespace XBRLConverter.Taxonomy.Dimension
                                  var locMemberLinks = _taxonomy.GetLocatorByHref(memLink, memConcept.href);
                                  if (locMemberLinks != null && locMemberLinks.Any())
                                  {
-                                    dimMember = dimensionMembers.GetDM(_taxonomy, memLink, Qname, memConcept.Qname);
+                                    dimMember = dimensionMembers.GetDM(_taxonomy, memLink, DimensionQname, memConcept.Qname);
                                     break;
                                  }
                               }
@@ -85,7 +85,7 @@ namespace XBRLConverter.Taxonomy.Dimension
                            else
                            {
                               // Without a targetRole, the child stays in the current link.
-                              DimensionMember dimMember = dimensionMembers.GetDM(_taxonomy, Link, Qname, memConcept.Qname);
+                              DimensionMember dimMember = dimensionMembers.GetDM(_taxonomy, Link, DimensionQname, memConcept.Qname);
                               AddMember(dimMember);
                            }
 

@@ -29,8 +29,7 @@ namespace XBRLConverter.Taxonomy.Dimension
       }
 
       /// <summary>
-      /// Cached per link, hypercube concept and kind (exclusion or not). closed is not part of the
-      /// key, so a cached cube keeps the Closed value it was first built with.
+      /// Cached per link, hypercube concept, kind (exclusion or not) and closed.
       /// </summary>
       public HypercubeBase GetHC(ITaxonomyXBRL taxonomy, DimensionMembersCollection dimensionMembers,
          DefaultMembersCollection defaultMembers,Link link, IConcept hcConcept, 
@@ -38,7 +37,7 @@ namespace XBRLConverter.Taxonomy.Dimension
       {
          if(_hypercubesByLink.TryGetValue(link,out List<HypercubeBase> hcl))
          {
-            HypercubeBase res = hcl.FirstOrDefault(p => p.HCConcept == hcConcept && (p is ExclusionHypercube) == isExclusion);
+            HypercubeBase res = hcl.FirstOrDefault(p => p.HCConcept == hcConcept && (p is ExclusionHypercube) == isExclusion && p.Closed == closed);
             if (res != null)
                return res;
          }

@@ -94,9 +94,8 @@ namespace XBRLConverter.Taxonomy.Dimension
         public Link Link { get; set; }
 
         /// <summary>
-        /// Builds child items from domain-member arcs. With a targetRole, only the first Concept
-        /// found in each link of that role is taken, and the loop ends at the first link where one
-        /// is found.
+        /// Builds child items from domain-member arcs. With a targetRole, the concept is found in
+        /// the arc's own link and read from the first link of that role that locates it.
         /// </summary>
         private void ReadChildren(PICollection piCollection, Link link, IConcept concept)
         {
@@ -116,15 +115,14 @@ namespace XBRLConverter.Taxonomy.Dimension
                             {
                                 PrimaryItem pi = null;
                                 var dtMem1 = _taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
+                                var memberConcept = _taxonomy.GetElementByLabel(link, definitionArc.to).OfType<Concept>().FirstOrDefault();
                                 foreach (Link linkDMem in dtMem1.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
                                 {
-                                    var dmElement1 = _taxonomy.GetElementByLabel(linkDMem, definitionArc.to);
-                                    foreach (IElement dmElement2 in dmElement1)
-                                        if (dmElement2 is Concept memberConcept)
-                                        {
-                                            pi = piCollection.GetPI(_taxonomy, linkDMem, memberConcept);
-                                            break;
-                                        }
+                                    if (memberConcept != null && _taxonomy.GetLocatorByHref(linkDMem, memberConcept.href).Any())
+                                    {
+                                        pi = piCollection.GetPI(_taxonomy, linkDMem, memberConcept);
+                                        break;
+                                    }
                                 }
                                 if (pi == null)
                                     throw new Exception($"Не найден элемент с меткой {definitionArc.to} для targetRole = {definitionArc.targetRole}");

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using XBRLConverter.Expression;
 using XBRLConverter.XML.xbrl_org_2008_variable;
 using XBRLConverter.XML.xbrl_org_2008_filter_dimension;
 
@@ -14,8 +16,8 @@ namespace XBRLConverter.Taxonomy.Filters
 
 
         /// <summary>
-        /// This only checks that the aspect is a typed dimension with the same QName. Test is not
-        /// evaluated, and a Dimension given only as an expression never matches.
+        /// The aspect must be a typed dimension with the same QName whose value element passes Test,
+        /// when there is one. A Dimension given only as an expression never matches.
         /// </summary>
         public override bool CheckAspect(Aspect.Aspect aspect)
         {
@@ -24,8 +26,11 @@ namespace XBRLConverter.Taxonomy.Filters
                 var typedDimensionAspect = aspect as Aspect.AspectTypedDimension;
                 if (typedDimensionAspect.Dimension == Dimension.Qname)
                 {
-                    
-                    return true;
+                    if (string.IsNullOrEmpty(Test))
+                        return true;
+                    IExpressionFactory factory = XPath2ExpressionFactory.Instance;
+                    factory.Namespaces = Taxonomy.NamsepaceManager;
+                    return factory.GetExpression(Test).EvaluateExpression<bool>(XPath2ExpressionContextFactory.Instance.GetExpressionContext(typedDimensionAspect.XmlElementValue), new List<IExpressionVariable>());
                 }
             }
             return false;
