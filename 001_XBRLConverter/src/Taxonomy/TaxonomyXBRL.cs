@@ -209,15 +209,17 @@ namespace XBRLConverter.Taxonomy
                     if (element is ILabeledElement labeled)
                         AddToList(_elementsByLabel, Tuple.Create(link, labeled.label), labeled);
                     if (element is Locator locator)
+                    {
                         AddToList(_locatorsByHref, HrefKey(locator.href), locator);
+                        // Discovery also reads the schema a locator points to; a linkbase is not followed.
+                        string schema = locator.href.Split('#')[0];
+                        if (schema.EndsWith(".xsd"))
+                            LoadSchema(GetFilePath(schema, null));
+                    }
                     else if (element is Resource resource && resource.id != null)
                         AddToList(_elementsByHref, resource.href, resource);
                     if (element is Parameter parameter)
                         Parameters.Add(parameter);
-                    // Discovery also reads the schema a locator points to; a linkbase is not followed.
-                    string schemaHref = (item as XML.www_w3_org_1999_xlink.locatorType)?.href?.Split('#')[0];
-                    if (schemaHref != null && schemaHref.EndsWith(".xsd"))
-                        LoadSchema(GetFilePath(schemaHref, file.DirectoryName));
                 }
             }
         }
