@@ -92,5 +92,13 @@ namespace XBRLConverter.Tests
             Assert.False(filters["fContract"].CheckAspect(new AspectTypedDimension(provider, Sample.Dict("ContractAxis"), false, contract, null)));
             Assert.False(Check("fContract", "ContractAxis", "Moscow"));
         }
+
+        [Fact]
+        public void AMemberModelWithoutAQnameTakesItsExpressionOrVariableAndRefusesNeither()
+        {
+            Assert.Equal("$member", new MemberModel(null, "$member", null).QnameExpression);
+            Assert.Equal("member", new MemberModel(null, null, "member").Variable);
+            Assert.Throws<System.ArgumentNullException>(() => new MemberModel(null, null, null));
+        }
     }
 }

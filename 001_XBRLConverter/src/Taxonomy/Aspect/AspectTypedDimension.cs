@@ -67,10 +67,9 @@ namespace XBRLConverter.Taxonomy.Aspect
             {
                var dim = Taxonomy.Taxonomy.GetConceptByQname(Dimension);
                var resLabel = Taxonomy.Taxonomy.GetConceptLabelByHref(dim.href, "ru", "http://www.xbrl.org/2003/role/label");
-               // With a value, each Russian standard label becomes "label - value". The value is
-               // taken from the text of the element's first child, so XmlElementValue must be set
-               // here.
-               if (!Omit)
+               // With a value element, each Russian standard label becomes "label - value". The
+               // value is taken from the text of the element's first child.
+               if (!Omit && XmlElementValue != null)
                {
                   List<string> labs = new List<string>();
                   foreach (string item in resLabel)

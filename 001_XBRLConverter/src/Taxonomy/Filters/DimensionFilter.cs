@@ -87,11 +87,11 @@ namespace XBRLConverter.Taxonomy.Filters
             {
                 Qname = qname;
             }
-            else if (qnameExpression == null && qnameExpression != string.Empty)
+            else if (qnameExpression != null && qnameExpression != string.Empty)
             {
                 QnameExpression = qnameExpression;
             }
-            else if(variable == null && variable != string.Empty)
+            else if(variable != null && variable != string.Empty)
             {
                 Variable = variable;
             }

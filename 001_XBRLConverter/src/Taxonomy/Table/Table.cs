@@ -110,8 +110,9 @@ namespace XBRLConverter.Taxonomy.Table
             XBRLConverter.XML.xbrl_org_2014_table_model.headerstype item,
             XBRLConverter.XML.xbrl_org_2014_table_model.headerstype header)
         {
-            // If either side has no header rows there is nothing to multiply out, and header comes
-            // back unchanged apart from passing on the open aspect name.
+            // If either side has no header rows there is nothing to multiply out: header comes
+            // back unchanged apart from passing on the open aspect name, or item when only item
+            // has rows.
             if (item.group[0].header == null || header.group[0].header == null)
             {
                 if (header.group[0].header != null && !string.IsNullOrEmpty(item.childNodeOpenAspectName))
@@ -124,7 +125,7 @@ namespace XBRLConverter.Taxonomy.Table
                             cell.childNodeOpenAspectName = item.childNodeOpenAspectName;
                     }
                 }
-                return header;
+                return header.group[0].header != null ? header : item;
             }
 
             // Sum of spans across the first row of item, which is how many columns each cell of
