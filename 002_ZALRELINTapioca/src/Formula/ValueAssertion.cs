@@ -103,7 +103,7 @@ namespace ZALRELIN.Tapioca.Formula
                             "Ошибка при чтении таксономии. Найдены лишние символы в конце выражения: " + error + " в выражении " + test);
 
                         //исправляем (убираем лишние символы) и пробуем еще раз создать XPathSelector
-                        test = test.Replace(")","");
+                        test = test.Remove(test.LastIndexOf(')'), 1);
                         try
                         {
                             selector = FormulaResource.GetSelector(test, compiler);
@@ -163,9 +163,7 @@ namespace ZALRELIN.Tapioca.Formula
                     EvaluateFactVariables(variableItems, variableSequences);
 
                     TimeSpan timediff = DateTime.Now - start;
-                    // TimeSpan.Seconds is only the seconds component (0–59), not the total. A run
-                    // of 1 min 2 s has Seconds = 2 and is not logged as long.
-                    if (timediff.Seconds > 3)
+                    if (timediff.TotalSeconds > 3)
                     {
                         FormulaProcessor.log.Info("EvaluateFactVariables long " + Id);
                     }
@@ -309,7 +307,10 @@ namespace ZALRELIN.Tapioca.Formula
                 }
                 catch (Exception e)
                 {
+                    GlobalContext.Properties["satisfied"] = "Exception";
                     formulaProcessor.LogAssertionException(this, e, "\n\n\n НОВЫЙ ЦИКЛ УПАЛ:" + Id + "   " + test + e.Message);
+                    formulaProcessor.assertionsNotSatisfied++;
+                    return;
                 }
 
                 // This path covers assertions whose variables are all sequences and that have no
@@ -336,10 +337,9 @@ namespace ZALRELIN.Tapioca.Formula
 
                                 try
                                 {
-                                    // Parsing the string form of the result needs the test to
-                                    // evaluate to exactly "true" or "false". Any other result
-                                    // throws FormatException, which DynamicError does not catch.
-                                    result = (bool.Parse(selector.Evaluate().ToString()));
+                                    // The test's effective boolean value, so an empty sequence
+                                    // is false.
+                                    result = selector.EffectiveBooleanValue();
                                 }
                                 catch (DynamicError e)
                                 {
@@ -381,7 +381,7 @@ namespace ZALRELIN.Tapioca.Formula
                             try
                             {
               
-                                result = (bool.Parse(selector.Evaluate().ToString()));
+                                result = selector.EffectiveBooleanValue();
                             }
                             catch (DynamicError e)
                             {
@@ -511,9 +511,7 @@ namespace ZALRELIN.Tapioca.Formula
                     {
                         return false;
                     }
-                    // TimeSpan.Milliseconds is only the component (0–999), so this total
-                    // undercounts any step that takes a second or more.
-                    f1 += (DateTime.Now - start_).Milliseconds;
+                    f1 += (DateTime.Now - start_).TotalMilliseconds;
 
                     ////позово возвращаемся
                     coord.j--;
@@ -573,7 +571,7 @@ namespace ZALRELIN.Tapioca.Formula
                                 coord.i++;
                             }
                         }
-                        f2 += (DateTime.Now - start).Milliseconds;
+                        f2 += (DateTime.Now - start).TotalMilliseconds;
                     }
                 }
             }
@@ -636,7 +634,7 @@ namespace ZALRELIN.Tapioca.Formula
                 foreach (ConceptRelationFilter relationFilter in conceptRelationFilters)
                 {
                     //если у текущей переменной есть фильтр conceptRelationFilter и по нему не прошло то facts_suited_for_each_var = false; выходим из цикла
-                    if (IsConceptRelationshipSatisfied(cartesianProductItem[n - 1].FactItem, sequence, relationFilter))
+                    if (!IsConceptRelationshipSatisfied(cartesianProductItem[n - 1].FactItem, sequence, relationFilter))
                     {
                         return false;
                     }
@@ -1067,9 +1065,8 @@ namespace ZALRELIN.Tapioca.Formula
                 bool result;
                 try
                 {
-                    // This uses the effective boolean value, unlike the other paths, which parse
-                    // the string form. Any exception here counts the assertion as not satisfied
-                    // and ends the loop.
+                    // This uses the effective boolean value, as the other paths do. Any exception
+                    // here counts the assertion as not satisfied and ends the loop.
                     result = selector.EffectiveBooleanValue();
                 }
                 catch (Exception e)

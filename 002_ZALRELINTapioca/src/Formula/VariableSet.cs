@@ -104,6 +104,7 @@ namespace ZALRELIN.Tapioca.Formula
 		private static Dictionary<string, Dimension> Dict_Dim_Defaul;
 		private static Dictionary<string, Concept> Dict_Concept;
 		private static Dictionary<string, Inheritance> Dict_Inher;
+		private static DTS Dict_Dts;
 		/// <summary>
 		/// Хранит имя набора переменных.
 		/// </summary>
@@ -954,8 +955,8 @@ namespace ZALRELIN.Tapioca.Formula
 				var toLocator = networkOfRelationship.ToLocator;
 				var targetConcept = dts.GetConceptByID(toLocator.HrefResourceId);
 
-				if (!string.IsNullOrEmpty(conceptRelation.Test))
-					conceptRelation.EvaluateXPathExpression(conceptRelation.Test, networkOfRelationship.ArcElement.ToXmlNode());
+				if (!string.IsNullOrEmpty(conceptRelation.Test) && !conceptRelation.EvaluateXPathExpression(conceptRelation.Test, networkOfRelationship.ArcElement.ToXmlNode()))
+					continue;
 
 				if (conceptRelation.ApplyAxis(sourceElement.Concept.Name, sourceConcepts, fromLocator, sourceConcept, targetConcept) && sourceConcepts.Matches(targetConcepts))
 					return true;
@@ -1096,9 +1097,15 @@ namespace ZALRELIN.Tapioca.Formula
 
 			string member = "";
 			time1 = DateTime.Now;
-			// Dict_Inher, Dict_Concept and Dict_Dim_Defaul are static and are filled only once,
-			// from the DTS in use at the first call. Later calls reuse them even when a different
-			// DTS is passed in.
+			// Dict_Inher, Dict_Concept and Dict_Dim_Defaul are static and are filled once per DTS:
+			// a call with another DTS than the one they were filled from empties them first.
+			if (Dict_Dts != dts)
+			{
+				Dict_Dts = dts;
+				Dict_Inher = null;
+				Dict_Concept = null;
+				Dict_Dim_Defaul = null;
+			}
 			if (Dict_Inher == null)
 			{
 				Dict_Inher = new Dictionary<string, Inheritance>();
@@ -1366,7 +1373,8 @@ namespace ZALRELIN.Tapioca.Formula
 			bool aspectCoveredValue2;
 			factVariable2.aspectsCoveredInFilter.TryGetValue("all", out aspectCoveredValue2);
 
-			// Covering "all" on either variable skips concept, unit, period, segment and scenario.
+			// Covering "all" on either variable skips concept, unit, period, identifier, segment
+			// and scenario.
 			// Dimensions are still compared under the dimensional model, because MatchDimension
 			// also treats "all" as covering.
 			if (!aspectCoveredValue1 && !aspectCoveredValue2)
@@ -1379,6 +1387,9 @@ namespace ZALRELIN.Tapioca.Formula
 					return false;
 
 				if (!MatchPeriod(item1, item2, factVariable1, factVariable2))
+					return false;
+
+				if (!MatchIdentifier(item1, item2, factVariable1, factVariable2))
 					return false;
 
 				// The non-dimensional model compares whole segments and scenarios. The dimensional
@@ -2087,10 +2098,9 @@ namespace ZALRELIN.Tapioca.Formula
 					foreach (var v in g.vertices())
 					{
 						// A vertex name counts only when it follows "$" and is itself followed by
-						// at least one non-word character. In "$a + $b", a gets an edge but b does
-						// not, because nothing follows it at the end of the string. Matching
-						// ignores case.
-						var expr = @"(?<=\$)" + v.name + @"(\W+)"; // scanning any chars: (...\$your_variable[^\w]...)
+						// a non-word character or the end of the string, so in "$a + $b" both a
+						// and b get an edge. Matching ignores case.
+						var expr = @"(?<=\$)" + v.name + @"(\W+|$)"; // scanning any chars: (...\$your_variable[^\w]...)
 						if (System.Text.RegularExpressions.Regex.IsMatch(generalVariable.Select, expr,
 																		 System.Text.RegularExpressions.RegexOptions.IgnoreCase))
 							g.addEdge(variableSet.Name, v.name);

@@ -80,9 +80,8 @@ namespace ZALRELIN.Tapioca.Instance
 
 				XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
 				string schemaLocation = (string)ThisXDocument.Root.Attribute(xsi + "schemaLocation") ?? string.Empty;
-				// This reads an unqualified attribute named "base" from the root, not
-				// xsi:noNamespaceSchemaLocation, and it falls back to an empty string when absent.
-				string noNamespaceSchemaLocation = (string)ThisXDocument.Root.Attribute("base") ?? string.Empty;
+				// Falls back to an empty string when the root has no xsi:noNamespaceSchemaLocation.
+				string noNamespaceSchemaLocation = (string)ThisXDocument.Root.Attribute(xsi + "noNamespaceSchemaLocation") ?? string.Empty;
 				string baseRoot = ThisXDocument.Root.BaseUri;
 			
 				Dts = new DTS(this, resolver, loader, xsdPointEntryFullName, baseUri, 

@@ -100,7 +100,7 @@ namespace ZALRELIN.Tapioca.Linkbase
 			this.useAttribute = "optional";
 			this.priority = 0;	// Priority defaults to 0
 			this.weight = 0;	// Values default to 0 if not supplied in arc (overridden in calculated arcs where unspecified)
-			this.order = 0;	// i.e. calculation link
+			this.order = 1;	// Order defaults to 1
 
 			// This holds the live attribute sequence of the element rather than a snapshot, so it
 			// shows any later change to the element.
@@ -294,21 +294,20 @@ namespace ZALRELIN.Tapioca.Linkbase
 			//elements the from and to of an arc. That's why a massive comparison by hashing is impossible. We must go checking attribute by attribute
 
 			IEnumerable<XAttribute> attributesToCompare = arcToCompare.attributes;
-			// Remove() detaches these attributes from the real arc element of the other arc, so
-			// the element loses use, priority and xlink attributes for good and later calls see
-			// fewer attributes.
-			attributesToCompare.Where(a => a.Name.LocalName.Equals("use") || a.Name.LocalName.Equals("priority")).Remove();
-			attributesToCompare.Where(a => a.Name.NamespaceName.Equals("http://www.w3.org/1999/xlink") || a.Name.NamespaceName.Equals("http://www.w3.org/2000/xmlns")).Remove();
-			attributesToCompare.Where(a => a.IsNamespaceDeclaration).Remove();
+			// The use, priority and xlink attributes are left out of the comparison; the arc
+			// elements themselves keep them.
+			attributesToCompare = attributesToCompare.Where(a => !(a.Name.LocalName.Equals("use") || a.Name.LocalName.Equals("priority")));
+			attributesToCompare = attributesToCompare.Where(a => !(a.Name.NamespaceName.Equals("http://www.w3.org/1999/xlink") || a.Name.NamespaceName.Equals("http://www.w3.org/2000/xmlns")));
+			attributesToCompare = attributesToCompare.Where(a => !a.IsNamespaceDeclaration);
 			
 			List<XAttribute> attributesToCompareList = attributesToCompare.ToList();
 			
 			//Treating bool & int types attributes specially, except order
 			IEnumerable<XAttribute> leftAttributes = this.arcElement.Attributes();
-			// The same removal edits this arc's own element.
-			leftAttributes.Where(a => a.Name.LocalName.Equals("use") || a.Name.LocalName.Equals("priority")).Remove();
-			leftAttributes.Where(a => a.Name.NamespaceName.Equals("http://www.w3.org/1999/xlink") || a.Name.NamespaceName.Equals("http://www.w3.org/2000/xmlns")).Remove();
-			leftAttributes.Where(a => a.IsNamespaceDeclaration).Remove();
+			// The same attributes are left out on this side.
+			leftAttributes = leftAttributes.Where(a => !(a.Name.LocalName.Equals("use") || a.Name.LocalName.Equals("priority")));
+			leftAttributes = leftAttributes.Where(a => !(a.Name.NamespaceName.Equals("http://www.w3.org/1999/xlink") || a.Name.NamespaceName.Equals("http://www.w3.org/2000/xmlns")));
+			leftAttributes = leftAttributes.Where(a => !a.IsNamespaceDeclaration);
 			
 			List<XAttribute> leftAttributesList = leftAttributes.ToList();
 			
@@ -384,9 +383,8 @@ namespace ZALRELIN.Tapioca.Linkbase
 				switch(attrToNormalize.GetSchemaInfo().SchemaType.TypeCode)
     			{
         		case XmlTypeCode.Decimal:
-        		    // For example, decimal "1.50" and "1.5" both parse to equal values, though
-        		    // decimal.ToString keeps the scale, so they print as "1.50" and "1.5".
-        		    attrNormValue = decimal.Parse(attrToNormalize.Value).ToString();
+        		    // "G29" drops trailing zeros, so decimal "1.50" and "1.5" both print as "1.5".
+        		    attrNormValue = decimal.Parse(attrToNormalize.Value).ToString("G29");
         			break;
         		case XmlTypeCode.Double:
         			attrNormValue = double.Parse(attrToNormalize.Value).ToString();

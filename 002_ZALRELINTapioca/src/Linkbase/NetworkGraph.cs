@@ -152,6 +152,7 @@ namespace ZALRELIN.Tapioca.Linkbase
 
             marked = new bool[distinctLocators.Count];
             arcTo = new Locator[distinctLocators.Count];
+            cycle = null;
 
             foreach (Locator loc in distinctLocators)
             {

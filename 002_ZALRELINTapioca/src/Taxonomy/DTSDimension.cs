@@ -233,21 +233,20 @@ namespace ZALRELIN.Tapioca.Taxonomy
                         // A missing summable attribute reads as false. TryParse also leaves false
                         // for any text that does not parse.
                         bool.TryParse(arc.Summable == null ? "false" : arc.Summable, out summable);
-                        hasHypercube.Summable = summable;
+                        hasHypercube.Summable = summable || arc.Summable == "1";
 
                         bool closed;
                         // A missing closed attribute reads as false, in the same way as summable.
                         bool.TryParse(arc.Closed == null ? "false" : arc.Closed, out closed);
-                        hasHypercube.Closed = closed;                        
+                        hasHypercube.Closed = closed || arc.Closed == "1";                        
 
                         Locator locatorPrimaryItem = dts.GetLocator(arc.ExtendedLinkParent.Locators, arc.FromId);
                         hasHypercube.PrimaryItem = dts.GetConceptByID(locatorPrimaryItem.HrefResourceId);
                         hasHypercube.LocatorPrimaryItem = locatorPrimaryItem;
-                    }
 
-                    // The entry is stored even when the target is not a known hypercube. In that
-                    // case only the role passed to the constructor is set on it.
-                    hasHypercubes.Add(networkGraph.TupleNG.Item2, hasHypercube);
+                        // The entry is stored only when the target is a known hypercube.
+                        hasHypercubes.Add(networkGraph.TupleNG.Item2, hasHypercube);
+                    }
                 }
             }
         }
@@ -275,7 +274,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
 
                         bool summable;
                         bool.TryParse(arc.Summable == null ? "false" : arc.Summable, out summable);
-                        hypercubeDimension.Summable = summable;
+                        hypercubeDimension.Summable = summable || arc.Summable == "1";
                        
                         Locator locator2 = dts.GetLocator(arc.ExtendedLinkParent.Locators, arc.ToId);
                         Dimension dimension = GetDimensionById(locator2.HrefResourceId);
@@ -283,11 +282,11 @@ namespace ZALRELIN.Tapioca.Taxonomy
                         if (dimension != null)
                         {
                             hypercubeDimension.Dimension = dimension;                           
+                            // The entry is stored only when both the hypercube and the dimension
+                            // are known.
+                            hypercubeDimensions.Add(networkGraph.TupleNG.Item2, hypercubeDimension);                    
                         }
                     }
-                    // The entry is stored even when the source is not a known hypercube, and then
-                    // it carries no hypercube and no dimension.
-                    hypercubeDimensions.Add(networkGraph.TupleNG.Item2, hypercubeDimension);                    
                 }
             }
         }
@@ -313,10 +312,10 @@ namespace ZALRELIN.Tapioca.Taxonomy
                         dimensionDomain.EffectiveRole = arc.TargetRole == null ? dimensionDomain.SourceRole : dimensionDomain.TargetRole.AbsoluteUri;
                         dimensionDomain.ArcCR = arc;
                         // Usable defaults to true when the attribute is absent. Unlike the other
-                        // flags, bool.Parse throws on text other than true or false.
-                        dimensionDomain.Usable = bool.Parse(arc.Usable == null ? "true" : arc.Usable);
+                        // flags, XmlConvert throws on text other than true, false, 1 or 0.
+                        dimensionDomain.Usable = arc.Usable == null || System.Xml.XmlConvert.ToBoolean(arc.Usable);
+                        dimensionDomains.Add(networkGraph.TupleNG.Item2, dimensionDomain);                    
                     }
-                    dimensionDomains.Add(networkGraph.TupleNG.Item2, dimensionDomain);                    
                 }
             }
         }
@@ -347,7 +346,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
                     // Usable defaults to true when absent, but any text that does not parse
                     // becomes false.
                     bool.TryParse(arc.Usable == null ? "true" : arc.Usable, out usable);
-                    domainMember.Usable = usable;
+                    domainMember.Usable = usable || arc.Usable == "1";
 
                     domainMembers.Add(networkGraph.TupleNG.Item2, domainMember);
                     dmbset.DomainMembers.Add(domainMember);
@@ -361,12 +360,10 @@ namespace ZALRELIN.Tapioca.Taxonomy
         {
             if (arcRoleType.Id.Equals("dimension-default"))
             {
-                // A single DimensionDefault object is shared by all arcs of the graph, so each
-                // matching arc overwrites it and the last one wins. The same overwrite applies to
-                // the dimension's default fields.
-                DimensionDefault dimensionDefault = new DimensionDefault();
+                // Each arc that names a known dimension gets its own DimensionDefault entry.
                 foreach (Arc arc in networkGraph.NetworkRelationships)
                 {
+                    DimensionDefault dimensionDefault = new DimensionDefault();
                     Concept defaultValue = dts.GetConceptByID(arc.ToLocator.HrefResourceId);
                     Dimension dimension = GetDimensionById(arc.FromLocator.HrefResourceId);
 
@@ -380,13 +377,10 @@ namespace ZALRELIN.Tapioca.Taxonomy
                         dimension.DefaultConcept = defaultValue;
                         dimension.DefaultDimensionArc = arc;
                         dimension.DefaultDimensionRole = networkGraph.TupleNG.Item2;
+
+                        dimensionDefaults.Add(networkGraph.TupleNG.Item2, dimensionDefault);
                     }
-
-                    
                 }
-
-                // The entry is added once per graph, even when no arc named a known dimension.
-                dimensionDefaults.Add(networkGraph.TupleNG.Item2, dimensionDefault);
             }
         }
 
@@ -468,7 +462,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
 
             foreach (DomainMember domainMember in DomainMembers[sourceRole])
             {
-                if (domainMember.Domain.Id.Equals(member.Id) && !concepts.Contains(domainMember.Member))
+                if (domainMember.Domain != null && domainMember.Domain.Id.Equals(member.Id) && !concepts.Contains(domainMember.Member))
                 {
                     concepts.Add(domainMember.Member);
                     if (domainMember.TargetRole != null)
@@ -684,12 +678,13 @@ namespace ZALRELIN.Tapioca.Taxonomy
                             if (dimensionDomain.TargetRole == null ? dimensionDomain.SourceRole.Equals(domainMember.SourceRole) : dimensionDomain.TargetRole.Equals(domainMember.SourceRole))
                             {                                
                                 crs.DomainMembers.Add(domainMember); // Arc                                
-                                crs.Members.Add(domainMember.Member);
+                                if (domainMember.Usable)
+                                    crs.Members.Add(domainMember.Member);
                                 drs.ArcRelationshipSet.Add(domainMember.ArcCR);
-                                // Descendants in the same list are pulled in only when the arc
-                                // stays in its role and its member is usable. An arc with a target
-                                // role instead switches to the list of that role.
-                                if (domainMember.TargetRole == null && domainMember.Usable)
+                                // Descendants in the same list are pulled in when the arc stays in
+                                // its role, whether or not its own member is usable. An arc with a
+                                // target role instead switches to the list of that role.
+                                if (domainMember.TargetRole == null)
                                 {
                                     crs.DomainMembers.AddRange(GetAllDescendents(domainMember.Member, l)); // Arc
                                     crs.Members.AddRange(GetAllDescendents2(domainMember.Member, l));
@@ -699,18 +694,19 @@ namespace ZALRELIN.Tapioca.Taxonomy
                                     if (DomainMembers.Keys.Contains(domainMember.TargetRole.AbsoluteUri))
                                     {
                                         List<DomainMember> lTargetDomainMember = DomainMembers[domainMember.TargetRole.AbsoluteUri];
-                                        // Every usable arc in the target role is taken, not only
-                                        // the ones below this member, and each is expanded with
-                                        // its own descendants from that role.
+                                        // The arcs of the target role that start at this member
+                                        // are taken, each expanded with its own descendants from
+                                        // that role; only usable members become valid members.
                                         foreach (DomainMember domainMember2 in lTargetDomainMember)
                                         {
-                                            if (domainMember2.Usable)
+                                            if (domainMember2.Domain != null && domainMember2.Domain.Id.Equals(domainMember.Member.Id))
                                             {
                                                 crs.DomainMembers.Add(domainMember2);                                               
                                                 crs.DomainMembers.AddRange(GetAllDescendents(domainMember2.Member, lTargetDomainMember)); // Arc
                                                 drs.ArcRelationshipSet.Add(domainMember2.ArcCR);
+                                                if (domainMember2.Usable)
                                                     crs.Members.Add(domainMember2.Member);
-                                                    crs.Members.AddRange(GetAllDescendents2(domainMember2.Member, lTargetDomainMember));
+                                                crs.Members.AddRange(GetAllDescendents2(domainMember2.Member, lTargetDomainMember));
                                                 
                                             }
                                         }
@@ -732,7 +728,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
 
             foreach (DomainMember domainMember in domainMemberList)
             {
-                if (domainMember.Domain.Id.Equals(member.Id) && !lDomainMembers.Contains(domainMember))
+                if (domainMember.Domain != null && domainMember.Domain.Id.Equals(member.Id) && !lDomainMembers.Contains(domainMember))
                 {
                     lDomainMembers.Add(domainMember);
                     lDomainMembers.AddRange(GetAllDescendents(domainMember.Member, domainMemberList));
@@ -743,16 +739,18 @@ namespace ZALRELIN.Tapioca.Taxonomy
         }
 
         /// <summary>
-        /// Does the same as GetAllDescendents but returns member concepts instead of arcs.
+        /// Does the same as GetAllDescendents but returns the usable member concepts instead of
+        /// arcs.
         /// </summary>
         private List<Concept> GetAllDescendents2(Concept member, List<DomainMember> domainMemberList)
         {
             List<Concept> lConcepts = new List<Concept>();
             foreach (DomainMember domainMember in domainMemberList)
             {
-                if (domainMember.Domain.Id.Equals(member.Id) && !lConcepts.Contains(domainMember.Member))
+                if (domainMember.Domain != null && domainMember.Domain.Id.Equals(member.Id) && !lConcepts.Contains(domainMember.Member))
                 {
-                    lConcepts.Add(domainMember.Member);
+                    if (domainMember.Usable)
+                        lConcepts.Add(domainMember.Member);
                     lConcepts.AddRange(GetAllDescendents2(domainMember.Member, domainMemberList));
                 }
             }

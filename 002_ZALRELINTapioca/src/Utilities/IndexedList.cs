@@ -122,7 +122,7 @@ namespace ZALRELIN.Tapioca.Utilities
         {
             get
             {
-                T itemOld = _indexedCollectionById[index];
+                T itemOld = _mainCollectionById[index];
 
                 return itemOld;
             }
@@ -158,7 +158,8 @@ namespace ZALRELIN.Tapioca.Utilities
 
                 if (_namedCollection != null)
                 {
-                    _namedCollection.Add(itemOld);
+                    _namedCollection.Remove(itemOld);
+                    _namedCollection.Add(value);
                 }
             }
         }

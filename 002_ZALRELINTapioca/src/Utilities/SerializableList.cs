@@ -78,7 +78,7 @@ namespace ZALRELIN.Tapioca.Utilities
             try
             {
                 XmlSerializer itemSerializer = new XmlSerializer(typeof(TValue));
-                XmlWriter writer = XmlWriter.Create(fileName);
+                using XmlWriter writer = XmlWriter.Create(fileName);
                 writer.WriteStartDocument();
                 writer.WriteStartElement("list");
                 foreach (TValue item in this)
@@ -117,7 +117,7 @@ namespace ZALRELIN.Tapioca.Utilities
                     if (!reader.IsEmptyElement)
                     {
                         reader.ReadStartElement("list");
-                        while (reader.NodeType != System.Xml.XmlNodeType.EndElement)
+                        while (reader.MoveToContent() != System.Xml.XmlNodeType.EndElement)
                         {
                             // Skips whitespace before each <item>.
                             reader.MoveToContent();

@@ -220,7 +220,7 @@ namespace ZALRELIN.Tapioca.Validate
                     {
                         if (roleType.UsedOnReferences.Count == 1 && roleType.UsedOnReferences[0].LocalName.Equals("linkbaseRef") && roleTypeToCompare.UsedOnReferences.Count == 1 && roleTypeToCompare.UsedOnReferences[0].LocalName.Equals("linkbaseRef"))
                         {
-                            return;
+                            continue;
                         }
                         else
                         {
@@ -245,7 +245,7 @@ namespace ZALRELIN.Tapioca.Validate
 
             foreach (RoleType roleType in dts.RoleTypes)
             {
-                for (int i = 0; i < 1; i++)
+                for (int i = 0; i < roleType.UsedOnReferences.Count; i++)
                 {
                     for (int j = 0; j < roleType.UsedOnReferences.Count; j++)
                     {
@@ -754,7 +754,7 @@ namespace ZALRELIN.Tapioca.Validate
                     // Performance concerns
                     if (baseSetArcs.Count > 5000)
                     {
-                        return;
+                        continue;
                     }
                     //now look for prhibited or overriden
                     foreach (Arc arc in baseSetArcsCopy)
@@ -832,7 +832,7 @@ namespace ZALRELIN.Tapioca.Validate
             {
                 foreach (ExtendedLink extendedLink in linkbase.ExtendedLinks)
                 {
-                    for (int i = 0; i < 1; i++)
+                    for (int i = 0; i < extendedLink.Arcs.Count; i++)
                     {
                         for (int j = 0; j < extendedLink.Arcs.Count; j++)
                         {
