@@ -101,8 +101,8 @@ namespace XBRLConverter.Taxonomy
         /// The concept registers itself with the parent only after every field is set. This means
         /// the parent never sees a half-built child.
         /// </summary>
-        public Concept(string targetNamespace, topLevelElement e, TaxonomyXBRL tip, IParentChild parent)
-            : base(tip, e)
+        public Concept(string targetNamespace, topLevelElement e, TaxonomyXBRL taxonomy, IParentChild parent)
+            : base(taxonomy, e)
         {
             _targetNamespace = targetNamespace;
             Qname = new System.Xml.XmlQualifiedName(e.name, targetNamespace);

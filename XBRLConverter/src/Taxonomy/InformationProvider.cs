@@ -54,10 +54,7 @@ namespace XBRLConverter.Taxonomy
                     _parameters = new List<IExpressionVariable>();
                     foreach (var parameter in Taxonomy.Parameters)
                     {
-                        // Every value is cast to IGetXdmValue. A parameter whose GetValue result
-                        // does not implement that interface throws InvalidCastException here, so
-                        // the whole list fails to build.
-                        _parameters.Add(new XPath2ExpressionVariable(parameter.Name, (IGetXdmValue)(parameter.GetValue(InstanceDocument)), false));
+                        _parameters.Add(new XPath2ExpressionVariable(parameter.Name, parameter.GetValue(InstanceDocument), false));
                     }
                 }
 
@@ -129,18 +126,18 @@ namespace XBRLConverter.Taxonomy
                 // or a bare local name.
                 System.Xml.XmlQualifiedName qname = GetQnameFromString(aspectName);
 
-                IConcept littleConcept = Taxonomy.GetConceptByQname(qname);
+                IConcept dimensionConcept = Taxonomy.GetConceptByQname(qname);
 
                 // A typed dimension has a typed domain reference. Its one open value is built from
                 // the domain element's name, while explicit dimensions fall through to the
                 // definition links below.
-                if (littleConcept.TypedDomainRef != null && !littleConcept.TypedDomainRef.Equals(String.Empty))
+                if (dimensionConcept.TypedDomainRef != null && !dimensionConcept.TypedDomainRef.Equals(String.Empty))
                 {
                     List<TupleOpenAspectNode> lstResult = new List<TupleOpenAspectNode>();
 
                     var doc = new System.Xml.XmlDocument();
 
-                    List<IHrefElement> elements = Taxonomy.GetElementByHref(littleConcept.TypedDomainRef);
+                    List<IHrefElement> elements = Taxonomy.GetElementByHref(dimensionConcept.TypedDomainRef);
 
                     System.Xml.XmlQualifiedName qn = null;
 
@@ -157,7 +154,7 @@ namespace XBRLConverter.Taxonomy
                     }
 
                     if (qn == null)
-                        throw new Exception(String.Format("Не найдено имя элемента для домена {0}", littleConcept.TypedDomainRef));
+                        throw new Exception(String.Format("Не найдено имя элемента для домена {0}", dimensionConcept.TypedDomainRef));
 
                     var element_ = doc.CreateElement(qn.Name, qn.Namespace);
                     // The typed member is a sample element whose text is the placeholder "test",
@@ -179,7 +176,7 @@ namespace XBRLConverter.Taxonomy
                     {
                         foreach (Link link in Taxonomy.GetTaxonomyLinkByRole(role).Where(p => p.link is XBRLConverter.XML.www_xbrl_org_2003_linkbase.definitionLink))
                         {
-                            List<Locator> locators = Taxonomy.GetLocatorByHref(link, littleConcept.href);
+                            List<Locator> locators = Taxonomy.GetLocatorByHref(link, dimensionConcept.href);
                             if (locators.Any())
                             {
                                 foreach (Locator startingLocator in locators)

@@ -35,12 +35,12 @@ namespace XBRLConverter.Taxonomy
             }
         }
         public Label(TaxonomyXBRL taxonomy, XBRLConverter.XML.xbrl_org_2008_label.label resource)
-            : this(taxonomy, (resourceType)resource, (resource as XBRLConverter.XML.xbrl_org_2008_label.label).AnyAttr)
+            : this(taxonomy, resource, resource.AnyAttr)
         {
         }
 
         public Label(TaxonomyXBRL taxonomy, XBRLConverter.XML.www_xbrl_org_2003_linkbase.label resource)
-            : this(taxonomy, (resourceType)resource, (resource as XBRLConverter.XML.www_xbrl_org_2003_linkbase.label).AnyAttr)
+            : this(taxonomy, resource, resource.AnyAttr)
         {
         }
     }

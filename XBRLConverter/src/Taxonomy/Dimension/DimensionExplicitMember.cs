@@ -67,8 +67,8 @@ namespace XBRLConverter.Taxonomy.Dimension
                            if (!string.IsNullOrEmpty(defArc.targetRole))
                            {
                               DimensionMember dimMember = null;
-                              var memL = this._taxonomy.GetTaxonomyLinkByRole(defArc.targetRole);
-                              foreach (Link memLink in memL.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
+                              var targetRoleLinks = this._taxonomy.GetTaxonomyLinkByRole(defArc.targetRole);
+                              foreach (Link memLink in targetRoleLinks.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
                               {
                                  var locMemberLinks = _taxonomy.GetLocatorByHref(memLink, memConcept.href);
                                  if (locMemberLinks != null && locMemberLinks.Any())

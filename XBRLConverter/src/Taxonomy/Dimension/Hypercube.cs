@@ -128,8 +128,8 @@ namespace XBRLConverter.Taxonomy.Dimension
                         if (!string.IsNullOrEmpty(defArc.targetRole))
                         {
                            HypercubeDimension hcDim = null;
-                           var memL = this._taxonomy.GetTaxonomyLinkByRole(defArc.targetRole);
-                           foreach (Link dimLink in memL.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
+                           var targetRoleLinks = this._taxonomy.GetTaxonomyLinkByRole(defArc.targetRole);
+                           foreach (Link dimLink in targetRoleLinks.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
                            {
                               var locDim = _taxonomy.GetLocatorByHref(dimLink, locConcept.href);
                               if(locDim != null && locDim.Any())

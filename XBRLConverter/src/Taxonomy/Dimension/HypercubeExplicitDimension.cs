@@ -154,13 +154,13 @@ namespace XBRLConverter.Taxonomy.Dimension
                                     if (!string.IsNullOrEmpty(definitionArc.targetRole))
                                     {
                                         DimensionMember dm = null;
-                                        var dtMem1 = _taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
-                                        foreach (Link linkDMem in dtMem1.Where(p => p.link is definitionLink))
+                                        var targetRoleLinks = _taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
+                                        foreach (Link targetRoleLink in targetRoleLinks.Where(p => p.link is definitionLink))
                                         {
-                                            var hrefdm1 = _taxonomy.GetLocatorByHref(linkDMem, memberConcept.href);
-                                            if (hrefdm1 != null && hrefdm1.Any())
+                                            var memberLocators = _taxonomy.GetLocatorByHref(targetRoleLink, memberConcept.href);
+                                            if (memberLocators != null && memberLocators.Any())
                                             {
-                                                dm = dimensionMembers.GetDM(_taxonomy, linkDMem, Qname, memberConcept.Qname);
+                                                dm = dimensionMembers.GetDM(_taxonomy, targetRoleLink, Qname, memberConcept.Qname);
                                                 break;
                                             }
                                         }

@@ -43,8 +43,7 @@ namespace XBRLConverter.Taxonomy.Dimension
         public void AddMember(DimensionTypedMember member)
         {
             Members.Add(member);
-            if (member is DimensionTypedMember typedMember)
-                EffectiveMembers.Add(typedMember.Name, typedMember);
+            EffectiveMembers.Add(member.Name, member);
         }
 
         /// <summary>

@@ -106,21 +106,21 @@ namespace XBRLConverter.Taxonomy.Dimension
 
                 if (arcs != null && arcs.Any())
                 {
-                    var arcs2 = arcs.Where(p => p.arcrole == "http://xbrl.org/int/dim/arcrole/domain-member");
-                    foreach (var arc in arcs2)
+                    var domainMemberArcs = arcs.Where(p => p.arcrole == "http://xbrl.org/int/dim/arcrole/domain-member");
+                    foreach (var arc in domainMemberArcs)
                     {
                         if (arc is DefinitionArc definitionArc)
                         {
                             if (!string.IsNullOrEmpty(definitionArc.targetRole))
                             {
                                 PrimaryItem pi = null;
-                                var dtMem1 = _taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
+                                var targetRoleLinks = _taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
                                 var memberConcept = _taxonomy.GetElementByLabel(link, definitionArc.to).OfType<Concept>().FirstOrDefault();
-                                foreach (Link linkDMem in dtMem1.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
+                                foreach (Link targetRoleLink in targetRoleLinks.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
                                 {
-                                    if (memberConcept != null && _taxonomy.GetLocatorByHref(linkDMem, memberConcept.href).Any())
+                                    if (memberConcept != null && _taxonomy.GetLocatorByHref(targetRoleLink, memberConcept.href).Any())
                                     {
-                                        pi = piCollection.GetPI(_taxonomy, linkDMem, memberConcept);
+                                        pi = piCollection.GetPI(_taxonomy, targetRoleLink, memberConcept);
                                         break;
                                     }
                                 }

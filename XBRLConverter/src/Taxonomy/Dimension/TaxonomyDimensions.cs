@@ -89,13 +89,13 @@ namespace XBRLConverter.Taxonomy.Dimension
                             HypercubeBase hcBase = null;
                             if (!string.IsNullOrEmpty(definitionArc.targetRole))
                             {
-                                var dtMem1 = taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
-                                foreach (Link linkDtMem in dtMem1.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
+                                var targetRoleLinks = taxonomy.GetTaxonomyLinkByRole(definitionArc.targetRole);
+                                foreach (Link targetRoleLink in targetRoleLinks.Where(p => p.link is XML.www_xbrl_org_2003_linkbase.definitionLink))
                                 {
-                                    var dtMemHrefs = taxonomy.GetLocatorByHref(linkDtMem, hcConcept.href);
-                                    if (dtMemHrefs != null && dtMemHrefs.Any())
+                                    var hcLocators = taxonomy.GetLocatorByHref(targetRoleLink, hcConcept.href);
+                                    if (hcLocators != null && hcLocators.Any())
                                     {
-                                        hcBase = Hypercubes.GetHC(taxonomy, DimensionMembers, DefaultMembers, linkDtMem, hcConcept, isNotAll, definitionArc.closed);
+                                        hcBase = Hypercubes.GetHC(taxonomy, DimensionMembers, DefaultMembers, targetRoleLink, hcConcept, isNotAll, definitionArc.closed);
                                         break;
                                     }
                                 }

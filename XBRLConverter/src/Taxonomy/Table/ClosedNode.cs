@@ -51,7 +51,7 @@ namespace XBRLConverter.Taxonomy.Table
                 XML.xbrl_org_2014_table.RelationshipNodeType relNode;
                 if ((relNode = dn as XML.xbrl_org_2014_table.RelationshipNodeType) != null)
                 {
-                    return RelationshipNode.CreateNode(taxonomy, (XML.xbrl_org_2014_table.RelationshipNodeType)dn, tableEnclosingLink, parent, order);
+                    return RelationshipNode.CreateNode(taxonomy, relNode, tableEnclosingLink, parent, order);
                 }
                 else
                 {

@@ -26,7 +26,7 @@ namespace XBRLConverter.Taxonomy.Table
         /// <summary>
         /// Объект, умеющий работать с фактами документа
         /// </summary>
-        private IInformationProvider _tip;
+        private IInformationProvider _informationProvider;
 
         private IParentChild _parentNode = null;
         private List<IParentChild> _children = null;
@@ -67,7 +67,7 @@ namespace XBRLConverter.Taxonomy.Table
         /// <param name="roleUri"></param>
         public SModel(IInformationProvider taxonomy, string roleUri, List<Parameter> parameters = null)
         {
-            _tip = taxonomy;
+            _informationProvider = taxonomy;
             _taxonomy = taxonomy.Taxonomy;
 
             if (parameters != null)
