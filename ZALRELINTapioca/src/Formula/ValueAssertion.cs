@@ -292,10 +292,10 @@ namespace ZALRELIN.Tapioca.Formula
 
                     HandledCombinations = new List<FactItem[]>();
 
-                    // OrganizeCycle2 returns false on a timeout or an evaluation error, and then
+                    // OrganizeCycle returns false on a timeout or an evaluation error, and then
                     // the method returns straight away. When it returns true, evaluation goes on
                     // to the sequence-only and no-variable paths below.
-                    breakCalc = OrganizeCycle2(ref evaluationCount, new FactItemForCombination[variableAsItem.Count]);
+                    breakCalc = OrganizeCycle(ref evaluationCount, new FactItemForCombination[variableAsItem.Count]);
 
                     FormulaProcessor.log.Info("Variants loop: done in " + (DateTime.Now - start) + " ms (" + start + " - " + DateTime.Now + ")");
 
@@ -445,7 +445,7 @@ namespace ZALRELIN.Tapioca.Formula
         }
 
         #region
-        private bool OrganizeCycle2(ref int k, FactItemForCombination[] cartesianProductItem)
+        private bool OrganizeCycle(ref int k, FactItemForCombination[] cartesianProductItem)
         {
             // These static timing counters are shared by every instance and are reset at each run.
             // They are diagnostic only.

@@ -437,7 +437,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
                     inheritance.PrimaryItem = psItem;
 
                     // Dicover primary items inherited
-                    List<Concept> membersInherited = GetAllDescendents3(psItem, drs.DRSRole);
+                    List<Concept> membersInherited = GetAllDescendentsInRole(psItem, drs.DRSRole);
                     // An Inheritance is recorded only for primary items that have at least one
                     // descendant in the role.
                     if (membersInherited.Count > 0)
@@ -455,7 +455,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
         /// an arc has a target role, the search continues in that role. Duplicates are skipped only
         /// against this call's own list.
         /// </summary>
-        private List<Concept> GetAllDescendents3(Concept member, string sourceRole)
+        private List<Concept> GetAllDescendentsInRole(Concept member, string sourceRole)
         {
             // Get concepts from all relationship set.
             List<Concept> concepts = new List<Concept>();
@@ -466,9 +466,9 @@ namespace ZALRELIN.Tapioca.Taxonomy
                 {
                     concepts.Add(domainMember.Member);
                     if (domainMember.TargetRole != null)
-                        concepts.AddRange(GetAllDescendents3(domainMember.Member, domainMember.TargetRole.AbsoluteUri));
+                        concepts.AddRange(GetAllDescendentsInRole(domainMember.Member, domainMember.TargetRole.AbsoluteUri));
                     else
-                        concepts.AddRange(GetAllDescendents3(domainMember.Member, sourceRole));
+                        concepts.AddRange(GetAllDescendentsInRole(domainMember.Member, sourceRole));
                 }
             }
 
@@ -687,7 +687,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
                                 if (domainMember.TargetRole == null)
                                 {
                                     crs.DomainMembers.AddRange(GetAllDescendents(domainMember.Member, l)); // Arc
-                                    crs.Members.AddRange(GetAllDescendents2(domainMember.Member, l));
+                                    crs.Members.AddRange(GetAllDescendentMembers(domainMember.Member, l));
                                 }
 
                                 if (domainMember.TargetRole != null)
@@ -706,7 +706,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
                                                 drs.ArcRelationshipSet.Add(domainMember2.ArcCR);
                                                 if (domainMember2.Usable)
                                                     crs.Members.Add(domainMember2.Member);
-                                                crs.Members.AddRange(GetAllDescendents2(domainMember2.Member, lTargetDomainMember));
+                                                crs.Members.AddRange(GetAllDescendentMembers(domainMember2.Member, lTargetDomainMember));
                                                 
                                             }
                                         }
@@ -742,7 +742,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
         /// Does the same as GetAllDescendents but returns the usable member concepts instead of
         /// arcs.
         /// </summary>
-        private List<Concept> GetAllDescendents2(Concept member, List<DomainMember> domainMemberList)
+        private List<Concept> GetAllDescendentMembers(Concept member, List<DomainMember> domainMemberList)
         {
             List<Concept> lConcepts = new List<Concept>();
             foreach (DomainMember domainMember in domainMemberList)
@@ -751,7 +751,7 @@ namespace ZALRELIN.Tapioca.Taxonomy
                 {
                     if (domainMember.Usable)
                         lConcepts.Add(domainMember.Member);
-                    lConcepts.AddRange(GetAllDescendents2(domainMember.Member, domainMemberList));
+                    lConcepts.AddRange(GetAllDescendentMembers(domainMember.Member, domainMemberList));
                 }
             }
 

@@ -258,28 +258,28 @@ namespace ZALRELIN.Tapioca.Taxonomy
 
         private List<ConsistencyAssertion> BuildConsistencyAssertion(ExtendedLink extendedLink)
         {
-            List<ConsistencyAssertion> significance = new List<ConsistencyAssertion>();
+            List<ConsistencyAssertion> cAssertion = new List<ConsistencyAssertion>();
             foreach (Resource r in extendedLink.Resources)
             {
                 if (r.LocalName.Equals("consistencyAssertion"))
                 {
-                    significance.Add(new ConsistencyAssertion(r, namespaces, dts));
+                    cAssertion.Add(new ConsistencyAssertion(r, namespaces, dts));
                 }
             }
-            return significance;
+            return cAssertion;
         }
 
         private AssertionSet BuildAssertionSet(ExtendedLink extendedLink)
         {
-            AssertionSet significanceSet = null;
+            AssertionSet assertionSet = null;
             foreach (Resource r in extendedLink.Resources)
             {
                 if (r.LocalName.Equals("assertionSet"))
                 {
-                    significanceSet = new AssertionSet(r, namespaces, dts);
+                    assertionSet = new AssertionSet(r, namespaces, dts);
                 }
             }
-            return significanceSet;
+            return assertionSet;
         }
 
         private List<FormulaXBRL> BuildFormula(ExtendedLink extendedLink)

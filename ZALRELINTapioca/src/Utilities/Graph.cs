@@ -121,14 +121,14 @@ public class Graph
 	{
 		    List<Vertex> lstVertex = new List<Vertex>();
 
-			foreach (Edge v1 in v.outEdges) 
+			foreach (Edge outEdge in v.outEdges) 
 			{
-				lstVertex.Add(v1.destination);
+				lstVertex.Add(outEdge.destination);
 			}			
 
-			foreach (Edge v2 in v.inEdges) 
+			foreach (Edge inEdge in v.inEdges) 
 			{
-				lstVertex.Add(v2.source);
+				lstVertex.Add(inEdge.source);
 			}
 
 

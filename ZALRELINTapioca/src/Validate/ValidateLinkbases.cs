@@ -122,7 +122,7 @@ namespace ZALRELIN.Tapioca.Validate
                     {
                         // The lookup is not null here, because IsCustomArcRole just matched the
                         // same absolute URI against dts.ArcRoleTypes.
-                        ArcRoleType arcRoleType = GetArcToleType(networkGraph.TupleNG.Item4);
+                        ArcRoleType arcRoleType = GetArcRoleType(networkGraph.TupleNG.Item4);
                         // "none" rejects any cycle and "undirected" rejects only directed ones.
                         // Any other cyclesAllowed value passes without a cycle test.
                         if (arcRoleType.CyclesAllowed.Equals("none") && networkGraph.HasCycle())
@@ -152,7 +152,7 @@ namespace ZALRELIN.Tapioca.Validate
                     {
                         if (IsCustomArcRole(networkGraph.TupleNG.Item4))
                         {
-                            ArcRoleType arcRoleType = GetArcToleType(networkGraph.TupleNG.Item4);
+                            ArcRoleType arcRoleType = GetArcRoleType(networkGraph.TupleNG.Item4);
                             if (arcRoleType.CyclesAllowed.Equals("none") && networkGraph.HasCycle())
                             {
                                 log.Error("Validation error on linkbase", new XbrlException("A presentation network of " + networkGraph.TupleNG.Item4 + " arc roles that contain a cycle"));
@@ -185,7 +185,7 @@ namespace ZALRELIN.Tapioca.Validate
         // Schema elements that declare new roles and arcroles MUST be global element definitions. 
         // A single schema document element MUST declare a new role or arcrole at most once.
         // Given different schema documents, entities MAY declare the same roles or arcroles.
-        private ArcRoleType GetArcToleType(string arcRole)
+        private ArcRoleType GetArcRoleType(string arcRole)
         {
             foreach (ArcRoleType arcRoleType in dts.ArcRoleTypes)
             {
